@@ -16,11 +16,15 @@ public static class SceneTest
         game.skyMat = new[] { new Material { name = "Sky" }, new Material { name = "LavaSky" } };
         game.planeTex = new[] { new Texture { name = "Grass" }, new Texture { name = "Sand" } };
         RenderSettings.skybox = game.skyMat[0];
-        game.plane = _object("Plane");
+        // Sizes for the physics stand-in: the Man, 0.2 high, rests on a cube (top at 0.085) with his centre at
+        // y 0.185; the lava, a thin trigger, reaches a Man on the floor but not one on a cube.
+        game.plane = _object("Plane", null, 0, -0.05f, -10);
         game.plane.gameObject.tag = "Plane";
+        _box(game.plane, 20, 0.1f, 40);
         _add<MeshRenderer>(game.plane).material = new Material { name = "PlaneMat" };
-        game.lava = _object("Lava");
+        game.lava = _object("Lava", null, 0, -0.5f, 10);
         _add<PlaneController>(game.lava);
+        _box(game.lava, 20, 0.06f, 20).isTrigger = true;
         _add<MeshRenderer>(game.lava).material = new Material { name = "LavaMat" };
         game.lava.gameObject.SetActive(false);
         game.bubbleEffect = _add<ParticleSystem>(_object("BubbleEffect"));
@@ -90,7 +94,8 @@ public static class SceneTest
         var track = _object("WholeCube");
         for (int i = 0; i < 18; i++)
         {
-            var cube = _object("Cube" + i, track);
+            var cube = _object("Cube" + i, track, 0, 0.0425f, 0);
+            _box(cube, 0.5f, 0.085f, 0.5f);
             cube.gameObject.tag = "Cube";
             _add<CubeController>(cube);
             game.cube[i] = cube.gameObject;
@@ -100,6 +105,7 @@ public static class SceneTest
         _add<ManController>(man).wholeCube = track;
         _add<Rigidbody>(man);
         _add<Animation>(man).enabled = false;
+        _box(man, 0.2f, 0.2f, 0.2f);
     }
 
     private static Transform _object(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
@@ -111,6 +117,13 @@ public static class SceneTest
     }
 
     private static T _add<T>(Transform transform) where T : Component => transform.gameObject.AddComponent<T>();
+
+    private static BoxCollider _box(Transform transform, float x, float y, float z)
+    {
+        var box = _add<BoxCollider>(transform);
+        box.size = new Vector3(x, y, z);
+        return box;
+    }
 
     private static AudioSource _source(string name, string clip)
     {

@@ -78,6 +78,7 @@ namespace UnityEngine
                 }
             }
             _send("FixedUpdate");
+            Rigidbody.Simulate();
             _send("Update");
             var due = _timers.Where(t => t.due <= Time.timeSinceLevelLoad + FrameTime / 2).ToList();
             _timers.RemoveAll(due.Contains);
