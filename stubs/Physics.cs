@@ -56,7 +56,9 @@ namespace UnityEngine
             _force = Vector3.zero;
             transform.position += velocity * Time.deltaTime;
             var touching = new HashSet<Collider>();
-            foreach (var other in Engine.components.OfType<BoxCollider>().Where(c => c != own && c.gameObject.activeInHierarchy).ToList())
+            // Solid boxes first, so that triggers see where the body ends up.
+            var others = Engine.components.OfType<BoxCollider>().Where(c => c != own && c.gameObject.activeInHierarchy);
+            foreach (var other in others.OrderBy(c => c.isTrigger).ToList())
             {
                 var apart = transform.position - other.transform.position;
                 int axis = 0;

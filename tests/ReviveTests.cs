@@ -1,0 +1,125 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ReviveTests : GameTest
+{
+    private static GameManager Game => GameManager.Instance;
+    private static Transform Man => ManController.Instance.transform;
+    private static float _scale(string path) => Find(path).localScale.x;
+
+    /// <summary>
+    /// A run at score 6 whose Man falls below the floor; the revive panel is up 0.4 s later.
+    /// </summary>
+    private void _fallAtSix()
+    {
+        Player.Launch();
+        Run("wait 0.5", "click Canvas/MainPanel/StartBtn");
+        Game.index = 6;
+        Output.GetStringBuilder().Clear();
+        Man.position = new Vector3(0, -0.6f, -1.8f);
+        Run("wait 0.4");
+    }
+
+    [Fact]
+    public void AFallFromScoreSixOffersARevivalThatCountsDownToGameOver()
+    {
+        _fallAtSix();
+        Assert.Equal("paused", AudioManager.Instance.BGM.playState);
+        Assert.Equal((6, 6), (PlayerPrefs.GetInt("SCORE", 0), PlayerPrefs.GetInt("BEST", 0)));
+        Assert.Equal(1, _scale("Canvas/RevivePanel/ReviveBG"), 3);
+        Assert.Contains("activity: internalShowAdmob()", Output.ToString());
+
+        Run("wait 2.6");
+        float fill = Find("Canvas/RevivePanel/ReviveBG/TimeRound").GetComponent<Image>().fillAmount;
+        Assert.InRange(fill, 0.5f, 0.65f);
+        Assert.Equal(Mathf.CeilToInt(fill * 5).ToString(), Find("Canvas/RevivePanel/ReviveBG/TimeNum").GetComponent<Text>().text);
+        Assert.Equal(GameState.State.Empty, GameState.state);
+
+        Run("wait 3");
+        Assert.Equal("0", Find("Canvas/RevivePanel/ReviveBG/TimeNum").GetComponent<Text>().text);
+        Assert.Equal("death", AudioManager.Instance.sound.clip.name);
+        Assert.False(Find("Canvas/ScorePanel").gameObject.activeSelf);
+        Run("wait 0.8");
+        Assert.False(Find("Canvas/RevivePanel").gameObject.activeSelf);
+        Assert.Equal(1, _scale("Canvas/OverPanel"), 3);
+        Assert.Equal("6", Find("Canvas/OverPanel/BestNum").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void DecliningTheRevivalEndsTheRunAtOnce()
+    {
+        _fallAtSix();
+        Run("click Canvas/RevivePanel/ReviveBG/XBtn");
+        Assert.Equal("death", AudioManager.Instance.sound.clip.name);
+        Assert.False(Find("Canvas/ScorePanel").gameObject.activeSelf);
+        Run("wait 0.8");
+        Assert.False(Find("Canvas/RevivePanel").gameObject.activeSelf);
+        Assert.Equal(1, _scale("Canvas/OverPanel"), 3);
+        Assert.Equal("6", Find("Canvas/OverPanel/ScoreNum").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void AWatchedVideoRevivesTheManOnceAfterACountdown()
+    {
+        Player.Launch();
+        Run("wait 0.5", "click Canvas/MainPanel/StartBtn");
+        // The Man falls to the floor, which turns to lava; the second cube pushes him, then the lava takes him.
+        var lastCube = Game.cube[Game.result[1]].transform;
+        Game.index = 4;
+        Run("wait 0.5");
+        Game.index = 6;
+        Run("wait 2");
+        int score = Game.index;
+        Assert.True(Game.bubbleEffect.isPlaying);
+        Assert.True(Find("Canvas/RevivePanel").gameObject.activeSelf);
+
+        Run("click Canvas/RevivePanel/ReviveBG/CtnBtn");
+        Assert.Contains("activity: interShowRewardedVideo()", Output.ToString());
+        Assert.Equal("playing", AudioManager.Instance.countDown.playState);
+        Run("wait 0.34");
+        Assert.False(Find("Canvas/RevivePanel").gameObject.activeSelf);
+        Assert.False(Game.bubbleEffect.isPlaying);
+        Assert.Equal(-1.8f, lastCube.position.z, 4);
+        Assert.True(Man.gameObject.activeSelf);
+        Assert.Equal(-1.8f, Man.position.z, 4);
+
+        var counted = new List<string>();
+        while (GameState.state != GameState.State.Play && counted.Count < 200)
+        {
+            counted.Add(Find("Canvas/ScorePanel/CountDownTex").GetComponent<Text>().text);
+            Run("wait 0.02");
+        }
+        Assert.Equal(new[] { "3", "2", "1", "GO!" }, counted.Distinct());
+        Assert.Equal("playing", AudioManager.Instance.BGM.playState);
+        Assert.EndsWith("activity: internalHideAdmob()", Output.ToString().Trim());
+        Assert.Equal(score, Game.index);
+
+        Man.position = new Vector3(0, -0.6f, -1.8f);
+        Run("wait 1.5");
+        Assert.False(Find("Canvas/RevivePanel").gameObject.activeSelf);
+        Assert.Equal(1, Find("Canvas/OverPanel").localScale.x, 3);
+    }
+
+    [Fact]
+    public void EachAdCallReachesTheActivityAndTheAdvertisementOutlivesAReload()
+    {
+        Player.Launch();
+        var ad = Advertisement.Instance;
+        ad.ShowAdmobBar();
+        ad.HideAdmobBar();
+        ad.ShowInterstitial();
+        ad.ShowRewardedVideo();
+        ad.ShowRectAdmob();
+        ad.HideRectAdmob();
+        ad.ShowAppRate();
+        ad.ModelEvent(3);
+        var calls = Output.ToString().Split('\n').Where(l => l.StartsWith("activity: ")).TakeLast(8);
+        Assert.Equal(new[] { "internalShowAdmob()", "internalHideAdmob()", "interShowInterstitial()", "interShowRewardedVideo()",
+            "internalShowAdmobRect()", "internalHideAdmobRect()", "internalShowApp()", "internalflurrylogeventClickItem(3)" },
+            calls.Select(l => l.Substring("activity: ".Length).Trim()));
+
+        Player.Launch();
+        Assert.Same(ad.gameObject, GameObject.Find("Advertisement"));
+    }
+}
