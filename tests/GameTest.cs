@@ -25,5 +25,9 @@ public abstract class GameTest
         }
     }
 
+    protected static GameManager Game => GameManager.Instance;
+
+    protected static Transform Man => ManController.Instance.transform;
+
     protected static Transform Find(string path) => Player.Find(path);
 }

@@ -18,8 +18,8 @@ public class MenuTests : GameTest
         var bgm = AudioManager.Instance.BGM;
         Assert.Equal(("playing", 0.1f, false), (bgm.playState, bgm.volume, bgm.mute));
         Assert.Contains("activity: internalShowAdmob()", Output.ToString());
-        Assert.Equal(0.828f, GameManager.Instance.Eye.position.y, 3);
-        Assert.Contains(GameManager.Instance.plane.GetComponent<MeshRenderer>().material.mainTexture, GameManager.Instance.planeTex);
+        Assert.Equal(0.828f, Game.Eye.position.y, 3);
+        Assert.Contains(Game.plane.GetComponent<MeshRenderer>().material.mainTexture, Game.planeTex);
     }
 
     [Fact]

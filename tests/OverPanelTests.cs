@@ -13,7 +13,7 @@ public class OverPanelTests : GameTest
     private static void _dieAfter(float seconds)
     {
         Run("wait 0.5", "click Canvas/MainPanel/StartBtn", $"wait {seconds}");
-        ManController.Instance.transform.position = new Vector3(0, -0.6f, -1.8f);
+        Man.position = new Vector3(0, -0.6f, -1.8f);
         Run("wait 1.2");
     }
 
@@ -22,17 +22,17 @@ public class OverPanelTests : GameTest
     {
         Player.Launch();
         _dieAfter(0);
-        var oldGame = GameManager.Instance;
+        var oldGame = Game;
         Run("click Canvas/OverPanel/RetryBtn");
         Assert.Equal("button", AudioManager.Instance.sound.clip.name);
         Assert.Equal(1, PlayerPrefs.GetInt("RETRY", 0));
         Run("wait 0.24");
-        Assert.NotSame(oldGame, GameManager.Instance);
+        Assert.NotSame(oldGame, Game);
         Assert.Equal(GameState.State.Play, GameState.state);
         Assert.True(Find("Canvas/ScorePanel").gameObject.activeSelf);
         Assert.False(Find("Canvas/MainPanel").gameObject.activeSelf);
-        Assert.Equal(0.185f, ManController.Instance.transform.position.y, 3);
-        Assert.Equal(1, GameManager.Instance.index);
+        Assert.Equal(0.185f, Man.position.y, 3);
+        Assert.Equal(1, Game.index);
         Assert.Equal(0, PlayerPrefs.GetInt("RETRY", 1));
 
         Player.Launch();

@@ -4,8 +4,6 @@ using Xunit;
 
 public class ReviveTests : GameTest
 {
-    private static GameManager Game => GameManager.Instance;
-    private static Transform Man => ManController.Instance.transform;
     private static float _scale(string path) => Find(path).localScale.x;
 
     /// <summary>
@@ -38,12 +36,20 @@ public class ReviveTests : GameTest
 
         Run("wait 3");
         Assert.Equal("0", Find("Canvas/RevivePanel/ReviveBG/TimeNum").GetComponent<Text>().text);
+        _assertGameOver();
+    }
+
+    /// <summary>
+    /// The death sound and the score panel hidden at once, then the revive panel closed and the over panel in.
+    /// </summary>
+    private static void _assertGameOver()
+    {
         Assert.Equal("death", AudioManager.Instance.sound.clip.name);
         Assert.False(Find("Canvas/ScorePanel").gameObject.activeSelf);
         Run("wait 0.8");
         Assert.False(Find("Canvas/RevivePanel").gameObject.activeSelf);
         Assert.Equal(1, _scale("Canvas/OverPanel"), 3);
-        Assert.Equal("6", Find("Canvas/OverPanel/BestNum").GetComponent<Text>().text);
+        Assert.Equal(("6", "6"), (Find("Canvas/OverPanel/ScoreNum").GetComponent<Text>().text, Find("Canvas/OverPanel/BestNum").GetComponent<Text>().text));
     }
 
     [Fact]
@@ -51,12 +57,7 @@ public class ReviveTests : GameTest
     {
         _fallAtSix();
         Run("click Canvas/RevivePanel/ReviveBG/XBtn");
-        Assert.Equal("death", AudioManager.Instance.sound.clip.name);
-        Assert.False(Find("Canvas/ScorePanel").gameObject.activeSelf);
-        Run("wait 0.8");
-        Assert.False(Find("Canvas/RevivePanel").gameObject.activeSelf);
-        Assert.Equal(1, _scale("Canvas/OverPanel"), 3);
-        Assert.Equal("6", Find("Canvas/OverPanel/ScoreNum").GetComponent<Text>().text);
+        _assertGameOver();
     }
 
     [Fact]

@@ -4,8 +4,6 @@ using Xunit;
 
 public class RunTests : GameTest
 {
-    private static GameManager Game => GameManager.Instance;
-    private static Transform Man => ManController.Instance.transform;
     private static float _z(int slot) => Game.cube[Game.result[slot % 18]].transform.position.z;
 
     /// <summary>
