@@ -100,7 +100,10 @@ namespace UnityEngine
             }
         }
 
-        private static List<Component> _live() => components.Where(c => c.awoken && c.gameObject.activeInHierarchy).ToList();
+        /// <summary>
+        /// A copy, as scripts add objects while it is walked; each caller checks that the object is still active.
+        /// </summary>
+        private static List<Component> _live() => components.Where(c => c.awoken).ToList();
 
         private static void _send(string message)
         {

@@ -94,7 +94,7 @@ namespace UnityEngine
 
         private void _tell(Collider other, string message)
         {
-            bool trigger = message == "OnTriggerEnter";
+            bool trigger = other.isTrigger;
             gameObject.SendMessage(message, trigger ? other : new Collision { gameObject = other.gameObject });
             other.gameObject.SendMessage(message, trigger ? GetComponent<Collider>() : new Collision { gameObject = gameObject });
         }
