@@ -30,4 +30,8 @@ public abstract class GameTest
     protected static Transform Man => ManController.Instance.transform;
 
     protected static Transform Find(string path) => Player.Find(path);
+
+    protected static float Scale(string path) => Find(path).localScale.x;
+
+    protected static string TextAt(string path) => Find(path).GetComponent<UnityEngine.UI.Text>().text;
 }

@@ -1,11 +1,8 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class MenuTests : GameTest
 {
-    private static float _scale(string path) => Find(path).localScale.x;
-
     [Fact]
     public void LaunchShowsTheSavedScoresPlaysTheMusicAndRequestsTheBanner()
     {
@@ -13,8 +10,8 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt("BEST", 7);
         Player.Launch();
         Run("wait 0.6");
-        Assert.Equal("3", Find("Canvas/MainPanel/ScoreNum").GetComponent<Text>().text);
-        Assert.Equal("7", Find("Canvas/MainPanel/BestNum").GetComponent<Text>().text);
+        Assert.Equal("3", TextAt("Canvas/MainPanel/ScoreNum"));
+        Assert.Equal("7", TextAt("Canvas/MainPanel/BestNum"));
         var bgm = AudioManager.Instance.BGM;
         Assert.Equal(("playing", 0.1f, false), (bgm.playState, bgm.volume, bgm.mute));
         Assert.Contains("activity: internalShowAdmob()", Output.ToString());
@@ -44,15 +41,15 @@ public class MenuTests : GameTest
         var audio = AudioManager.Instance;
         Assert.True(audio.sound.mute && audio.lavaCome.mute && audio.countDown.mute && !audio.BGM.mute);
         Assert.Equal(1, PlayerPrefs.GetInt("SUD", 0));
-        Assert.Equal((0f, 1f), (_scale("Canvas/MainPanel/SoundBtn/SoundOnBtn"), _scale("Canvas/MainPanel/SoundBtn/SoundOffBtn")));
+        Assert.Equal((0f, 1f), (Scale("Canvas/MainPanel/SoundBtn/SoundOnBtn"), Scale("Canvas/MainPanel/SoundBtn/SoundOffBtn")));
 
         Player.Launch();
         Assert.True(AudioManager.Instance.sound.mute);
-        Assert.Equal((0f, 1f), (_scale("Canvas/MainPanel/SoundBtn/SoundOnBtn"), _scale("Canvas/MainPanel/SoundBtn/SoundOffBtn")));
+        Assert.Equal((0f, 1f), (Scale("Canvas/MainPanel/SoundBtn/SoundOnBtn"), Scale("Canvas/MainPanel/SoundBtn/SoundOffBtn")));
         Run("click Canvas/MainPanel/SoundBtn/SoundOffBtn", "wait 0.3");
         Assert.False(AudioManager.Instance.countDown.mute);
         Assert.Equal(0, PlayerPrefs.GetInt("SUD", 1));
-        Assert.Equal((1f, 0f), (_scale("Canvas/MainPanel/SoundBtn/SoundOnBtn"), _scale("Canvas/MainPanel/SoundBtn/SoundOffBtn")));
+        Assert.Equal((1f, 0f), (Scale("Canvas/MainPanel/SoundBtn/SoundOnBtn"), Scale("Canvas/MainPanel/SoundBtn/SoundOffBtn")));
     }
 
     [Fact]
@@ -65,7 +62,7 @@ public class MenuTests : GameTest
 
         Player.Launch();
         Assert.Equal(("stopped", true), (AudioManager.Instance.BGM.playState, AudioManager.Instance.BGM.mute));
-        Assert.Equal((0f, 1f), (_scale("Canvas/MainPanel/MusicBtn/MusicOnBtn"), _scale("Canvas/MainPanel/MusicBtn/MusicOffBtn")));
+        Assert.Equal((0f, 1f), (Scale("Canvas/MainPanel/MusicBtn/MusicOnBtn"), Scale("Canvas/MainPanel/MusicBtn/MusicOffBtn")));
         Run("click Canvas/MainPanel/MusicBtn/MusicOffBtn");
         Assert.Equal(("playing", false), (AudioManager.Instance.BGM.playState, AudioManager.Instance.BGM.mute));
         Assert.Equal(0, PlayerPrefs.GetInt("BGM", 1));
@@ -76,14 +73,14 @@ public class MenuTests : GameTest
     {
         Player.Launch();
         Run("esc", "wait 0.4");
-        Assert.Equal((0f, 1f), (_scale("Canvas/MainPanel"), _scale("Canvas/QuitPanel/QuitBG")));
+        Assert.Equal((0f, 1f), (Scale("Canvas/MainPanel"), Scale("Canvas/QuitPanel/QuitBG")));
         Run("esc", "wait 0.4");
         Assert.False(Find("Canvas/QuitPanel").gameObject.activeSelf);
-        Assert.Equal(1f, _scale("Canvas/MainPanel"));
+        Assert.Equal(1f, Scale("Canvas/MainPanel"));
 
         Run("esc", "wait 0.4", "click Canvas/QuitPanel/QuitBG/XBtn", "wait 0.4");
         Assert.False(Find("Canvas/QuitPanel").gameObject.activeSelf);
-        Assert.Equal(1f, _scale("Canvas/MainPanel"));
+        Assert.Equal(1f, Scale("Canvas/MainPanel"));
 
         Run("esc", "wait 0.4", "click Canvas/QuitPanel/QuitBG/YesBtn");
         Assert.True(Engine.quit);

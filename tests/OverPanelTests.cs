@@ -1,12 +1,9 @@
 using System.Diagnostics;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class OverPanelTests : GameTest
 {
-    private static string _text(string path) => Find(path).GetComponent<Text>().text;
-
     /// <summary>
     /// Starts a run, lets the Man fall below the floor and waits for the over panel; the run lasts this long.
     /// </summary>
@@ -52,7 +49,7 @@ public class OverPanelTests : GameTest
             Assert.True(Find("Canvas/MainPanel").gameObject.activeSelf);
             Assert.False(Find("Canvas/OverPanel").gameObject.activeSelf);
             Assert.Equal(GameState.State.Empty, GameState.state);
-            Assert.Equal(("1", "5"), (_text("Canvas/MainPanel/ScoreNum"), _text("Canvas/MainPanel/BestNum")));
+            Assert.Equal(("1", "5"), (TextAt("Canvas/MainPanel/ScoreNum"), TextAt("Canvas/MainPanel/BestNum")));
         }
     }
 

@@ -4,8 +4,6 @@ using Xunit;
 
 public class ReviveTests : GameTest
 {
-    private static float _scale(string path) => Find(path).localScale.x;
-
     /// <summary>
     /// A run at score 6 whose Man falls below the floor; the revive panel is up 0.4 s later.
     /// </summary>
@@ -25,17 +23,17 @@ public class ReviveTests : GameTest
         _fallAtSix();
         Assert.Equal("paused", AudioManager.Instance.BGM.playState);
         Assert.Equal((6, 6), (PlayerPrefs.GetInt("SCORE", 0), PlayerPrefs.GetInt("BEST", 0)));
-        Assert.Equal(1, _scale("Canvas/RevivePanel/ReviveBG"), 3);
+        Assert.Equal(1, Scale("Canvas/RevivePanel/ReviveBG"), 3);
         Assert.Contains("activity: internalShowAdmob()", Output.ToString());
 
         Run("wait 2.6");
         float fill = Find("Canvas/RevivePanel/ReviveBG/TimeRound").GetComponent<Image>().fillAmount;
         Assert.InRange(fill, 0.5f, 0.65f);
-        Assert.Equal(Mathf.CeilToInt(fill * 5).ToString(), Find("Canvas/RevivePanel/ReviveBG/TimeNum").GetComponent<Text>().text);
+        Assert.Equal(Mathf.CeilToInt(fill * 5).ToString(), TextAt("Canvas/RevivePanel/ReviveBG/TimeNum"));
         Assert.Equal(GameState.State.Empty, GameState.state);
 
         Run("wait 3");
-        Assert.Equal("0", Find("Canvas/RevivePanel/ReviveBG/TimeNum").GetComponent<Text>().text);
+        Assert.Equal("0", TextAt("Canvas/RevivePanel/ReviveBG/TimeNum"));
         _assertGameOver();
     }
 
@@ -48,8 +46,8 @@ public class ReviveTests : GameTest
         Assert.False(Find("Canvas/ScorePanel").gameObject.activeSelf);
         Run("wait 0.8");
         Assert.False(Find("Canvas/RevivePanel").gameObject.activeSelf);
-        Assert.Equal(1, _scale("Canvas/OverPanel"), 3);
-        Assert.Equal(("6", "6"), (Find("Canvas/OverPanel/ScoreNum").GetComponent<Text>().text, Find("Canvas/OverPanel/BestNum").GetComponent<Text>().text));
+        Assert.Equal(1, Scale("Canvas/OverPanel"), 3);
+        Assert.Equal(("6", "6"), (TextAt("Canvas/OverPanel/ScoreNum"), TextAt("Canvas/OverPanel/BestNum")));
     }
 
     [Fact]
@@ -88,7 +86,7 @@ public class ReviveTests : GameTest
         var counted = new List<string>();
         while (GameState.state != GameState.State.Play && counted.Count < 200)
         {
-            counted.Add(Find("Canvas/ScorePanel/CountDownTex").GetComponent<Text>().text);
+            counted.Add(TextAt("Canvas/ScorePanel/CountDownTex"));
             Run("wait 0.02");
         }
         Assert.Equal(new[] { "3", "2", "1", "GO!" }, counted.Distinct());
@@ -99,7 +97,7 @@ public class ReviveTests : GameTest
         Man.position = new Vector3(0, -0.6f, -1.8f);
         Run("wait 1.5");
         Assert.False(Find("Canvas/RevivePanel").gameObject.activeSelf);
-        Assert.Equal(1, Find("Canvas/OverPanel").localScale.x, 3);
+        Assert.Equal(1, Scale("Canvas/OverPanel"), 3);
     }
 
     [Fact]

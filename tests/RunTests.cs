@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class RunTests : GameTest
@@ -78,7 +77,7 @@ public class RunTests : GameTest
         Assert.Equal(("land", 1), (AudioManager.Instance.sound.clip.name, Game.index));
         Run("tap", "wait 0.6");
         Assert.Equal(("cube", 2), (AudioManager.Instance.sound.clip.name, Game.index));
-        Assert.Equal("2", Find("Canvas/ScorePanel/ScoreNum").GetComponent<Text>().text);
+        Assert.Equal("2", TextAt("Canvas/ScorePanel/ScoreNum"));
     }
 
     [Fact]
@@ -120,8 +119,8 @@ public class RunTests : GameTest
 
         Run("wait 1");
         Assert.Equal((rest.x, rest.y, rest.z), (Game.Eye.position.x, Game.Eye.position.y, Game.Eye.position.z));
-        Assert.Equal(1, Find("Canvas/OverPanel").localScale.x, 3);
-        Assert.Equal("2", Find("Canvas/OverPanel/ScoreNum").GetComponent<Text>().text);
-        Assert.Equal("99", Find("Canvas/OverPanel/BestNum").GetComponent<Text>().text);
+        Assert.Equal(1, Scale("Canvas/OverPanel"), 3);
+        Assert.Equal("2", TextAt("Canvas/OverPanel/ScoreNum"));
+        Assert.Equal("99", TextAt("Canvas/OverPanel/BestNum"));
     }
 }
