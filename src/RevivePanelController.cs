@@ -17,11 +17,15 @@ public class RevivePanelController : MonoBehaviour
 
     }
 
+    private void OnEnable()
+    {
+        // Subscribed while shown and unsubscribed in OnDisable, since Advertisement outlives scene
+        // reloads and would otherwise call a destroyed panel.
+        Advertisement.Instance.GetReward += GetRevive;
+    }
+
     private void Start()
     {
-        // Unsubscribed in OnDisable, since Advertisement outlives scene reloads and would
-        // otherwise call a destroyed panel.
-        Advertisement.Instance.GetReward += GetRevive;
         _countStart = false;
         _fillAmount = _timeRound.GetComponent<Image>().fillAmount;
         Invoke("_startCount", 0.5f);

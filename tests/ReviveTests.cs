@@ -94,6 +94,11 @@ public class ReviveTests : GameTest
         Assert.EndsWith("activity: internalHideAdmob()", Output.ToString().Trim());
         Assert.Equal(score, Game.index);
 
+        // Shown again, the panel still takes the reward.
+        UIManager.Instance.showRevivePanel();
+        Run("wait 0.1", "click Canvas/RevivePanel/ReviveBG/CtnBtn", "wait 0.34");
+        Assert.False(Find("Canvas/RevivePanel").gameObject.activeSelf);
+
         Man.position = new Vector3(0, -0.6f, -1.8f);
         Run("wait 1.5");
         Assert.False(Find("Canvas/RevivePanel").gameObject.activeSelf);
