@@ -29,14 +29,14 @@ public class ManController : MonoBehaviour
         // the next launch shows the menu.
         if (PlayerPrefs.GetInt("RETRY", 0) == 1)
         {
-            transform.position = new Vector3(0, 0.185f, -1.8f);
+            transform.position = new Vector3(0, 0.185f, _zpos);
 
             MainPanelController.Instance.onStartBtnClick();
             PlayerPrefs.SetInt("RETRY", 0);
         }
         else
         {
-            transform.position = new Vector3(0, 0.5f, -1.8f);
+            transform.position = new Vector3(0, 0.5f, _zpos);
         }
     }
 
@@ -164,10 +164,10 @@ public class ManController : MonoBehaviour
     /// </summary>
     public void resetMan()
     {
-        float offset = (_currentCube.position.z - (-1.8f));
+        float offset = _currentCube.position.z - _zpos;
         wholeCube.transform.position = new Vector3(wholeCube.transform.position.x, wholeCube.transform.position.y, wholeCube.transform.position.z - offset);
         gameObject.SetActive(true);
-        transform.position = new Vector3(0, 0.5f, -1.8f);
+        transform.position = new Vector3(0, 0.5f, _zpos);
     }
 
     #endregion
