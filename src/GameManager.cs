@@ -287,8 +287,7 @@ public class GameManager : MonoBehaviour
     private void _rollPlaneMat()
     {
 
-        float randomNum = Random.Range(0f, 1f);
-        if (randomNum < 0.5f)
+        if (Random.Range(0f, 1f) < 0.5f)
         {
             plane.GetComponent<MeshRenderer>().material.mainTexture = planeTex[0];
         }

@@ -116,10 +116,9 @@ public class ManController : MonoBehaviour
             AudioManager.Instance.cubeSoundPlay();
             GameManager.Instance.enableJump(true);
             _currentCube = other.transform;
-            string name = other.gameObject.name;
             // Score rises only when landing on a different cube, so bouncing on the same cube
             // scores once.
-            if (name.CompareTo(_lastName) != 0)
+            if (other.gameObject.name.CompareTo(_lastName) != 0)
             {
                 GameManager.Instance.index++;
 
