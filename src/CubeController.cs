@@ -25,8 +25,7 @@ public class CubeController : MonoBehaviour
     {
         if (GameState.state == GameState.State.Play)
         {
-            // Speed rises by 0.02 per point and is capped at 1.7, e.g. index 35 gives 1.7, reached
-            // at index 35 and held beyond.
+            // Speed rises by 0.02 per point and is capped at 1.7, reached at index 35.
             _speed = 1 + GameManager.Instance.index * 0.02f;
             if (_speed >= 1.7f) {
                 _speed = 1.7f;

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Empty class with no members.
-/// </summary>
 public class iOSSDK
 {
 }
